@@ -42,6 +42,54 @@ public partial class RMScript : RandomMap
     }
 
     // ========================================================================
+    void createForest(
+        System.Collections.Generic.List<Constraint> constraints,
+        string forestName, int desiredForestCount, float minFraction, float maxFraction, string forestTypeName,
+        float density, float clumpiness, float underbrush, int minBlobs, int maxBlobs, float minBlobDistance, float maxBlobDistance,
+        float coherence, int smoothDistance, float xLocFraction, float zLocFraction,
+        bool addToForestClass, float avoidResourcesDistance, bool warnFailure)
+    {
+        for (int a = 0; a < desiredForestCount; a++)
+        {
+            Area area = new Area(forestName + a);
+            area.SetSize(minFraction, maxFraction);
+            area.SetForestType(forestTypeName);
+            area.SetForestDensity(density);
+            area.SetForestClumpiness(clumpiness);
+            area.SetForestUnderbrush(underbrush);
+            area.SetMinBlobs(minBlobs);
+            area.SetMaxBlobs(maxBlobs);
+            area.SetMinBlobDistance(minBlobDistance);
+            area.SetMaxBlobDistance(maxBlobDistance);
+            if ((xLocFraction >= 0.0f) && (zLocFraction >= 0.0f))
+            {
+                area.SetLocation(xLocFraction, zLocFraction);
+            }
+
+            area.SetCoherence(coherence);
+            area.SetSmoothDistance(smoothDistance);
+            area.SetWarnFailure(warnFailure);
+            if (addToForestClass)
+            {
+                area.AddToClass(mClassForest);
+            }
+            // Keeps the trees off resources, like Main's forests do.
+            if (avoidResourcesDistance > 0.0f)
+            {
+                area.AddConstraint(new TypeDistanceConstraint(forestName + " vs resources", "resource", avoidResourcesDistance));
+            }
+            if (constraints != null)
+            {
+                foreach (Constraint constraint in constraints)
+                {
+                    area.AddConstraint(constraint);
+                }
+            }
+            area.Build();
+        }
+    }
+
+    // ========================================================================
     void createRiver(
         System.Collections.Generic.List<Constraint> constraints,
         string waterName, float minFraction, float maxFraction, string waterTypeName,

@@ -3,34 +3,6 @@ using System.Collections.Generic;
 
 public partial class RMScript : RandomMap
 {
-	// Constants
-
-	private const float cMinePlayerDist = 45f;
-	private const float cCliffVsCliffDist = 15f;
-	private const float cAvoidHillDist = 35f;
-	private const float cPredatorVsPredatorDist = 80f;
-
-
-
-	// Data
-
-	int m_FailCount = 0;
-
-	string m_DefaultTerrain = "Greek Temperate";
-
-	string m_MapSize = "(Inherit)";
-	string m_MapType = "Greek";
-
-	int m_PlayerTiles = 14000;
-	int m_PlayerTilesS = 10000;
-	int m_PlayerTilesL = 20000;
-
-	int m_MapSizeMultiplier = 1;
-	int m_MapSizeMultiplierS = 1;
-	int m_MapSizeMultiplierL = 2;
-
-
-
 	private string baseMix {
 		get { return "GR_deveron"; }
 	}
@@ -63,8 +35,6 @@ public partial class RMScript : RandomMap
 		get { return "cougar"; }
 	}
 
-
-	Class m_classFortress;
 
 	int suggestedPredatorNum {
 		get { return 2 * m_MapSizeMultiplier; }
