@@ -206,13 +206,13 @@ public partial class RMScript : RandomMap {
 
 	private Class mClassCliff;
 
-	private Class mClassForest;
+	private Class mClassForest = new Class("forest");
 
 	private Class mQuestTargetClass;
 
-	private Class mClassHill;
+	private Class mClassHill = new Class("hill");
 
-	private Class mClassIsland;
+	private Class mClassIsland = new Class("Island");
 
 	private Class mClassLake;
 
@@ -220,7 +220,7 @@ public partial class RMScript : RandomMap {
 
 	private Class mClassSpawner;
 
-	private Class mClassPath;
+	private Class mClassPath = new Class("path");
 
 	private Class mClassDangerousAndHerdable;
 
