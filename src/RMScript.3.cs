@@ -569,6 +569,9 @@ public partial class RMScript : RandomMap
 				auxIsleSingle.GetLocation(ref xIsland, ref zIsland);
 				islandLocation.X = RandomMap.XFractionToMeters(xIsland);
 				islandLocation.Z = RandomMap.ZFractionToMeters(zIsland);
+				// A 500-tile island's radius and 10 m more reach past the shore.
+				float wreckRadius = RandomMap.XFractionToMeters((float)Math.Sqrt(RandomMap.AreaTilesToFraction(500) / Math.PI)) + 10f;
+				rescueCounterCheckValue += placeShipwreck(i, 6, islandLocation, wreckRadius, wreckedShipConstraintSet, shipCrewConstraintSet, counterTriggerName);
 
 			}
 		}
