@@ -21,6 +21,8 @@ public class Class
 {
     public readonly string Name;
     public Class(string name) { Name = name; }
+    public override bool Equals(object other) => (other as Class)?.Name == Name;
+    public override int GetHashCode() => Name.GetHashCode();
     public override string ToString() => Name;
 }
 
