@@ -24,10 +24,10 @@ public static class MapHost
     public static void NewMap(int seed)
     {
         Random = new Random(seed);
-        foreach (System.Collections.IList list in new System.Collections.IList[] { Log, Players, ExternalObjects, Unbuilt })
-        {
-            list.Clear();
-        }
+        Log.Clear();
+        Players.Clear();
+        ExternalObjects.Clear();
+        Unbuilt.Clear();
         Variables.Clear();
         Failing.Clear();
         Areas.Clear();

@@ -47,14 +47,14 @@ public class BoxConstraint : Constraint { public BoxConstraint(string name, floa
 public abstract class HostObject
 {
     public readonly string Name;
-    public readonly Dictionary<string, object> Settings = new Dictionary<string, object>();
-    public readonly List<Class> Classes = new List<Class>();
-    public readonly List<Constraint> Constraints = new List<Constraint>();
+    protected readonly Dictionary<string, object> Settings = new Dictionary<string, object>();
+    readonly List<Class> classes = new List<Class>();
+    readonly List<Constraint> constraints = new List<Constraint>();
 
     protected HostObject(string name) { Name = name; }
 
-    public void AddToClass(Class c) => Classes.Add(c);
-    public void AddConstraint(Constraint constraint) => Constraints.Add(constraint);
+    public void AddToClass(Class c) => classes.Add(c);
+    public void AddConstraint(Constraint constraint) => constraints.Add(constraint);
     public void SetCoherence(float coherence) => Settings["coherence"] = coherence;
     public void SetSmoothDistance(int distance) => Settings["smoothDistance"] = distance;
     public void SetBaseHeight(float height) => Settings["baseHeight"] = height;
@@ -63,15 +63,14 @@ public abstract class HostObject
     protected bool Fails => MapHost.Failing.Contains(Name);
 
     protected string Describe() =>
-        (Classes.Count > 0 ? " classes [" + string.Join(", ", Classes) + "]" : "")
-        + (Constraints.Count > 0 ? " constraints [" + string.Join(", ", Constraints) + "]" : "")
+        (classes.Count > 0 ? " classes [" + string.Join(", ", classes) + "]" : "")
+        + (constraints.Count > 0 ? " constraints [" + string.Join(", ", constraints) + "]" : "")
         + string.Concat(Settings.Select(s => " " + s.Key + "=" + MapHost.Text(s.Value)));
 }
 
 public class Area : HostObject
 {
-    public readonly List<string> Influences = new List<string>();
-    public bool Built;
+    readonly List<string> influences = new List<string>();
     float? x, z;
 
     public Area(string name) : base(name) { MapHost.Unbuilt.Add(this); }
@@ -100,8 +99,8 @@ public class Area : HostObject
     public void SetQuest(bool quest) => Settings["quest"] = quest;
     public void SetAsPlayersArea(int player) => Settings["playersArea"] = player;
     public void SetToPlayerLoc(int player) => Settings["atPlayer"] = player;
-    public void AddInfluencePoint(float xFraction, float zFraction) => Influences.Add(MapHost.Call("point", new object[] { xFraction, zFraction }));
-    public void AddInfluenceSegment(float x1, float z1, float x2, float z2) => Influences.Add(MapHost.Call("segment", new object[] { x1, z1, x2, z2 }));
+    public void AddInfluencePoint(float xFraction, float zFraction) => influences.Add(MapHost.Call("point", new object[] { xFraction, zFraction }));
+    public void AddInfluenceSegment(float x1, float z1, float x2, float z2) => influences.Add(MapHost.Call("segment", new object[] { x1, z1, x2, z2 }));
 
     public Area CreateChildArea(string name)
     {
@@ -122,14 +121,14 @@ public class Area : HostObject
     public bool Build()
     {
         MapHost.Unbuilt.Remove(this);
-        Built = !Fails;
-        if (Built)
+        bool built = !Fails;
+        if (built)
         {
             MapHost.Areas[Name] = this;
         }
         string at = x.HasValue ? " at (" + MapHost.Text(x) + ", " + MapHost.Text(z) + ")" : "";
-        MapHost.Print("Area " + Name + (Built ? " built" : " FAILED") + at + Describe() + (Influences.Count > 0 ? " influences [" + string.Join(", ", Influences) + "]" : ""));
-        return Built;
+        MapHost.Print("Area " + Name + (built ? " built" : " FAILED") + at + Describe() + (influences.Count > 0 ? " influences [" + string.Join(", ", influences) + "]" : ""));
+        return built;
     }
 }
 
