@@ -260,7 +260,7 @@ public partial class RMScript : RandomMap
             float currentX, currentZ;
             InfluenceSegment segment = new InfluenceSegment(waypoints[a].xFraction, waypoints[a].zFraction,
                 waypoints[a + 1].xFraction, waypoints[a + 1].zFraction);
-            for (int b = 0; b < (pointsPerWaypoint - 1); b++)
+            for (int b = 0; b < pointsPerWaypoint; b++)
             {
                 segment.GetPoint(increment * b, out previousX, out previousZ);
                 segment.GetPoint(increment * (b + 1), out currentX, out currentZ);

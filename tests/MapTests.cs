@@ -267,9 +267,13 @@ public class MapTests
         Assert.StartsWith("Area oasis Water0 built at (0.3, 0.7)", Line("Area oasis Water0"));
         Assert.StartsWith("Area oasis Forest0 built at (0.3, 0.7) classes [forest] constraints [oasis Forest vs resources, box] size=0.02..0.02 forestType=palm forestDensity=0.25 forestClumpiness=0.5 forestUnderbrush=0 minBlobs=1 maxBlobs=1 minBlobDistance=5 maxBlobDistance=20 coherence=0.8 smoothDistance=4 warnFailure=True", Line("Area oasis Forest0"));
 
-        var waypoints = new List<InfluencePoint> { new InfluencePoint { xFraction = 0.1f, zFraction = 0.1f }, new InfluencePoint { xFraction = 0.4f, zFraction = 0.1f } };
-        Call(script, "createPath", waypoints, 3, "road", "dirt", 0.001f, 0.002f, 1f, 2, 0f);
-        Assert.Equal(new[] { "Area road00 built at (0.15, 0.1) classes [path]", "Area road01 built at (0.25, 0.1) classes [path]" }, MapHost.Log.Where(l => l.StartsWith("Area road")).Select(l => l.Split(" coherence")[0]));
+        var waypoints = new List<InfluencePoint> { new InfluencePoint { xFraction = 0f, zFraction = 0.25f }, new InfluencePoint { xFraction = 0.5f, zFraction = 0.25f } };
+        Call(script, "createPath", waypoints, 2, "road", "dirt", 0.001f, 0.002f, 1f, 2, 0f);
+        Assert.Equal(new[] { "Area road00 built at (0.125, 0.25) classes [path]", "Area road01 built at (0.375, 0.25) classes [path]" }, MapHost.Log.Where(l => l.StartsWith("Area road")).Select(l => l.Split(" coherence")[0]));
+        // One point per waypoint still joins every pair of waypoints.
+        waypoints.Add(new InfluencePoint { xFraction = 0.5f, zFraction = 0.75f });
+        Call(script, "createPath", waypoints, 1, "lane", "dirt", 0.001f, 0.002f, 1f, 2, 0f);
+        Assert.Equal(new[] { "Area lane00 built at (0.25, 0.25) classes [path]", "Area lane10 built at (0.5, 0.5) classes [path]" }, MapHost.Log.Where(l => l.StartsWith("Area lane")).Select(l => l.Split(" coherence")[0]));
     }
 
     [Fact]
