@@ -465,9 +465,9 @@ public partial class RMScript : RandomMap {
 			playerArea.SetWarnFailure(false);
 			playerArea.SetQuest(true);
 			playerArea.Build();
-			// Sets centre placement as the default for quest objects whose area type is keyed by
-			// this player index.
-			SetQuestTargetPlaceAtCenter("Player" + i, true);
+			// Sets centre placement as the default for quest objects whose area type is the name of
+			// this start area.
+			SetQuestTargetPlaceAtCenter("Player" + (count - 1), true);
 		}
 	}
 

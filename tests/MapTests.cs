@@ -144,12 +144,12 @@ public class MapTests
         Assert.Equal(5, Count("Area Player"));
         Assert.DoesNotContain("terrainType", Line("Area Player5"));
 
-        // Centre placement is the default for the area type of each player index.
+        // Centre placement is the default for each start area built, named past the skipped players.
         MapHost.AddExternalObject(Object("relic", "Player3", 3));
-        MapHost.AddExternalObject(Object("relic2", "Player4", 4));
+        MapHost.AddExternalObject(Object("relic2", "Player4", 5));
         Call(script, "PlaceExternalObjects", new Class("questTargets"), 0f);
         Assert.Contains("at the location of area Player3", Line("Place relic "));
-        Assert.Contains("in area Player4", Line("Place relic2"));
+        Assert.Contains("at the location of area Player4", Line("Place relic2"));
     }
 
     [Fact]
