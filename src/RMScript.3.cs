@@ -890,7 +890,7 @@ public partial class RMScript : RandomMap
 		TriggerEffect_QuestObjectiveComplete(questID, "FortressProtect");
 
 		// Fortress spots follow the enemy segment. Segment 0 uses points on its diagonal at 0.425
-		// and 0.575. Segment 1 uses (0.425, 0.55) and (0.575, 0.425). Segment 2 uses x 0.5 at z
+		// and 0.575. Segment 1 uses (0.425, 0.575) and (0.575, 0.425). Segment 2 uses x 0.5 at z
 		// 0.60 and 0.40. All of them lie between the center island and the enemy island ends.
 		if (EnemySegmentSelection == 0)
 		{
@@ -899,7 +899,7 @@ public partial class RMScript : RandomMap
 		}
 		else if (EnemySegmentSelection == 1)
 		{
-			grpFortress.PlaceAtLoc(2, 0.425f, 0.55f, 1);
+			grpFortress.PlaceAtLoc(2, 0.425f, 0.575f, 1);
 			grpFortress.PlaceAtLoc(2, 0.575f, 0.425f, 1);
 		}
 		else

@@ -80,7 +80,7 @@ public class MapTests
     // Each segment's end points, and the fortress spots that go with it as the enemy segment.
     static readonly (string End, string[] Forts)[] Segments = {
         ("(0.25, 0.25)", new[] { "(0.425, 0.425)", "(0.575, 0.575)" }),
-        ("(0.25, 0.75)", new[] { "(0.425, 0.55)", "(0.575, 0.425)" }),
+        ("(0.25, 0.75)", new[] { "(0.425, 0.575)", "(0.575, 0.425)" }),
         ("(0.5, 0.15)", new[] { "(0.5, 0.6)", "(0.5, 0.4)" }),
     };
 
