@@ -1,3 +1,4 @@
+// The map's own settings and tech tables, and legendary mode's shipwrecks and ballista attack.
 public partial class RMScript : RandomMap {
     public System.Collections.Generic.Dictionary<string, TerrainData> terrainList = new System.Collections.Generic.Dictionary<string, TerrainData>();
     public System.Collections.Generic.Dictionary<TerrainPickerRegionType, AnimalCollective> animalList = new System.Collections.Generic.Dictionary<TerrainPickerRegionType, AnimalCollective>();

@@ -132,7 +132,7 @@ public partial class RMScript : RandomMap
 		Constraint constraintQuestFar = new ClassDistanceConstraint("quest target constraint far", classQuestTargets, 30f);
 
 		Constraint constraintPlacedIslandsFar = new ClassDistanceConstraint("avoid placed islands", classIsland, 30f);
-		Constraint constraintPlacedSmalllIslandsFar = new ClassDistanceConstraint("avoid placed islands small", classIsland, 20f);
+		Constraint constraintPlacedSmallIslandsFar = new ClassDistanceConstraint("avoid placed islands small", classIsland, 20f);
 		Constraint constraintAvoidForestSmall = new ClassDistanceConstraint("small avoid forest", classForest, 3f);
 		Constraint constraintAvoidNuggets = new ClassDistanceConstraint("avoidNuggets", classNuggets, 2f);
 
@@ -178,17 +178,17 @@ public partial class RMScript : RandomMap
 		// Each segment holds two end points as map fractions, one per enemy or player island.
 		// Segment 0 is the diagonal from (0.25, 0.25) to (0.75, 0.75), segment 1 is the other
 		// diagonal, and segment 2 is the vertical line at x 0.5 from z 0.15 to 0.875.
-		InfluenceSegment centerIslandSegment = new InfluenceSegment(0.25f, 0.25f, 0.75f, 0.75f);
-		InfluenceSegment northIslandSegment = new InfluenceSegment(0.25f, 0.75f, 0.75f, 0.25f);
-		InfluenceSegment rectangleIslandSegment = new InfluenceSegment(0.5f, 0.15f, 0.5f, 0.875f);
-		randomSegments.Add(centerIslandSegment);
-		randomSegments.Add(northIslandSegment);
-		randomSegments.Add(rectangleIslandSegment);
+		InfluenceSegment diagonalSegment = new InfluenceSegment(0.25f, 0.25f, 0.75f, 0.75f);
+		InfluenceSegment otherDiagonalSegment = new InfluenceSegment(0.25f, 0.75f, 0.75f, 0.25f);
+		InfluenceSegment verticalSegment = new InfluenceSegment(0.5f, 0.15f, 0.5f, 0.875f);
+		randomSegments.Add(diagonalSegment);
+		randomSegments.Add(otherDiagonalSegment);
+		randomSegments.Add(verticalSegment);
 
 		// The index is drawn once and reused for the enemy islands, quest areas A and B, and
 		// PlaceFortresses. Those must stay in step, so the same value has to be passed to all of
 		// them.
-		int randomSegment = RandomMap.RandInt(0, randomSegments.Count - 1);
+		int enemySegment = RandomMap.RandInt(0, randomSegments.Count - 1);
 
 
 
@@ -205,7 +205,7 @@ public partial class RMScript : RandomMap
 		centralIsland.SetCoherence(0.40f);
 		centralIsland.SetSmoothDistance(15);
 		centralIsland.AddToClass(classIsland);
-		centralIsland.AddConstraint(constraintPlacedSmalllIslandsFar);
+		centralIsland.AddConstraint(constraintPlacedSmallIslandsFar);
 
 		// Enemy Islands
 		Area enemyIsland1 = new Area("Enemy A island");
@@ -213,14 +213,14 @@ public partial class RMScript : RandomMap
 		enemyIsland1.SetBaseHeight(1.0f);
 		enemyIsland1.SetHeightBlend(3);
 		enemyIsland1.SetMix(baseMix);
-		enemyIsland1.SetLocation(randomSegments[randomSegment].xFraction1, randomSegments[randomSegment].zFraction1);
+		enemyIsland1.SetLocation(randomSegments[enemySegment].xFraction1, randomSegments[enemySegment].zFraction1);
 		enemyIsland1.SetElevationType(ElevationType.ELEVATION_NONE);
 		enemyIsland1.SetElevationNoiseParams(0.01f, 7, 0.5f, 8.0f, 0.0f);
 		enemyIsland1.SetElevationNoiseBias(1f);
 		enemyIsland1.SetCoherence(0.30f);
 		enemyIsland1.SetSmoothDistance(20);
 		enemyIsland1.AddToClass(classIsland);
-		enemyIsland1.AddConstraint(constraintPlacedSmalllIslandsFar);
+		enemyIsland1.AddConstraint(constraintPlacedSmallIslandsFar);
 		enemyIsland1.SetObeyWorldCircleConstraint(false);
 
 		Area enemyIsland2 = new Area("Enemy B Island");
@@ -228,19 +228,19 @@ public partial class RMScript : RandomMap
 		enemyIsland2.SetBaseHeight(1.0f);
 		enemyIsland2.SetHeightBlend(3);
 		enemyIsland2.SetMix(baseMix);
-		enemyIsland2.SetLocation(randomSegments[randomSegment].xFraction2, randomSegments[randomSegment].zFraction2);
+		enemyIsland2.SetLocation(randomSegments[enemySegment].xFraction2, randomSegments[enemySegment].zFraction2);
 		enemyIsland2.SetElevationType(ElevationType.ELEVATION_NONE);
 		enemyIsland2.SetElevationNoiseParams(0.01f, 7, 0.5f, 8.0f, 0.0f);
 		enemyIsland2.SetElevationNoiseBias(1f);
 		enemyIsland2.SetCoherence(0.30f);
 		enemyIsland2.SetSmoothDistance(25);
 		enemyIsland2.AddToClass(classIsland);
-		enemyIsland2.AddConstraint(constraintPlacedSmalllIslandsFar);
+		enemyIsland2.AddConstraint(constraintPlacedSmallIslandsFar);
 		enemyIsland2.SetObeyWorldCircleConstraint(false);
 
 
 		// Player Islands
-		int mirrorRandomSegment = randomSegment;
+		int playerSegment = enemySegment;
 		int randomNumber = RandomMap.RandInt(1, 100);
 		RandomMap.Info("Random Chance is: " + randomNumber);
 
@@ -248,36 +248,36 @@ public partial class RMScript : RandomMap
 		// pairs always sit on different lines. Even or odd randomNumber picks one of the two
 		// others: 0 goes to 1 or 2, 1 goes to 2 or 0, and 2 goes to 1 or 0. Every result stays in
 		// the range 0 to 2, so the list index is valid.
-		switch (randomSegment)
+		switch (enemySegment)
 		{
 		case 0:
 			if (randomNumber % 2 == 0)
 			{
-				mirrorRandomSegment = randomSegment + 1;
+				playerSegment = enemySegment + 1;
 			}
 			else
 			{
-				mirrorRandomSegment = randomSegment + 2;
+				playerSegment = enemySegment + 2;
 			}
 			break;
 		case 1:
 			if (randomNumber % 2 == 0)
 			{
-				mirrorRandomSegment = randomSegment + 1;
+				playerSegment = enemySegment + 1;
 			}
 			else
 			{
-				mirrorRandomSegment = randomSegment - 1;
+				playerSegment = enemySegment - 1;
 			}
 			break;
 		case 2:
 			if (randomNumber % 2 == 0)
 			{
-				mirrorRandomSegment = randomSegment - 1;
+				playerSegment = enemySegment - 1;
 			}
 			else
 			{
-				mirrorRandomSegment = randomSegment - 2;
+				playerSegment = enemySegment - 2;
 			}
 			break;
 		default:
@@ -290,14 +290,14 @@ public partial class RMScript : RandomMap
 		playerIsland1.SetBaseHeight(1.0f);
 		playerIsland1.SetHeightBlend(3);
 		playerIsland1.SetMix(baseMix);
-		playerIsland1.SetLocation(randomSegments[mirrorRandomSegment].xFraction1, randomSegments[mirrorRandomSegment].zFraction1);
+		playerIsland1.SetLocation(randomSegments[playerSegment].xFraction1, randomSegments[playerSegment].zFraction1);
 		playerIsland1.SetElevationType(ElevationType.ELEVATION_NONE);
 		playerIsland1.SetElevationNoiseParams(0.01f, 7, 0.5f, 8.0f, 0.0f);
 		playerIsland1.SetElevationNoiseBias(1f);
 		playerIsland1.SetCoherence(0.30f);
 		playerIsland1.SetSmoothDistance(20);
 		playerIsland1.AddToClass(classIsland);
-		playerIsland1.AddConstraint(constraintPlacedSmalllIslandsFar);
+		playerIsland1.AddConstraint(constraintPlacedSmallIslandsFar);
 		playerIsland1.SetObeyWorldCircleConstraint(false);
 
 		Area playerIsland2 = new Area("Player B Island");
@@ -305,14 +305,14 @@ public partial class RMScript : RandomMap
 		playerIsland2.SetBaseHeight(1.0f);
 		playerIsland2.SetHeightBlend(3);
 		playerIsland2.SetMix(baseMix);
-		playerIsland2.SetLocation(randomSegments[mirrorRandomSegment].xFraction2, randomSegments[mirrorRandomSegment].zFraction2);
+		playerIsland2.SetLocation(randomSegments[playerSegment].xFraction2, randomSegments[playerSegment].zFraction2);
 		playerIsland2.SetElevationType(ElevationType.ELEVATION_NONE);
 		playerIsland2.SetElevationNoiseParams(0.01f, 7, 0.5f, 8.0f, 0.0f);
 		playerIsland2.SetElevationNoiseBias(1f);
 		playerIsland2.SetCoherence(0.30f);
 		playerIsland2.SetSmoothDistance(25);
 		playerIsland2.AddToClass(classIsland);
-		playerIsland2.AddConstraint(constraintPlacedSmalllIslandsFar);
+		playerIsland2.AddConstraint(constraintPlacedSmallIslandsFar);
 		playerIsland2.SetObeyWorldCircleConstraint(false);
 
 
@@ -329,35 +329,35 @@ public partial class RMScript : RandomMap
 		List<Constraint> shallowsConstraints = new List<Constraint>() { shallowsOnWater };
 		// Joins enemy A, the center island and enemy B in that order, giving a single shallow path
 		// along the enemy segment through the center.
-		Connection centerToEnemy1Shallows = new Connection("Shallows 1");
-		centerToEnemy1Shallows.AddArea(enemyIsland1);
-		centerToEnemy1Shallows.AddArea(centralIsland);
-		centerToEnemy1Shallows.AddArea(enemyIsland2);
-		centerToEnemy1Shallows.SetType(ConnectionType.CONNECTION_SHALLOW, false, 1f);
-		centerToEnemy1Shallows.SetWidth(7f, 0f);
-		centerToEnemy1Shallows.SetBaseHeight(0.75f);
-		centerToEnemy1Shallows.SetCoherence(0.7f);
-		centerToEnemy1Shallows.SetSmoothDistance(15);
-		centerToEnemy1Shallows.SetPositionVariance(10f);
-		foreach (Constraint shallowsConstraint in shallowsConstraints) { centerToEnemy1Shallows.AddConstraint(shallowsConstraint); }
-		centerToEnemy1Shallows.SetHeightBlend(2);
-		centerToEnemy1Shallows.Build();
+		Connection centerToEnemyShallows = new Connection("Shallows 1");
+		centerToEnemyShallows.AddArea(enemyIsland1);
+		centerToEnemyShallows.AddArea(centralIsland);
+		centerToEnemyShallows.AddArea(enemyIsland2);
+		centerToEnemyShallows.SetType(ConnectionType.CONNECTION_SHALLOW, false, 1f);
+		centerToEnemyShallows.SetWidth(7f, 0f);
+		centerToEnemyShallows.SetBaseHeight(0.75f);
+		centerToEnemyShallows.SetCoherence(0.7f);
+		centerToEnemyShallows.SetSmoothDistance(15);
+		centerToEnemyShallows.SetPositionVariance(10f);
+		foreach (Constraint shallowsConstraint in shallowsConstraints) { centerToEnemyShallows.AddConstraint(shallowsConstraint); }
+		centerToEnemyShallows.SetHeightBlend(2);
+		centerToEnemyShallows.Build();
 
 		// Joins both player islands through the center island the same way, so every island
 		// reaches the center by shallows.
-		Connection centerToEnemy2Shallows = new Connection("Shallows 2");
-		centerToEnemy2Shallows.AddArea(playerIsland1);
-		centerToEnemy2Shallows.AddArea(centralIsland);
-		centerToEnemy2Shallows.AddArea(playerIsland2);
-		centerToEnemy2Shallows.SetType(ConnectionType.CONNECTION_SHALLOW, false, 1f);
-		centerToEnemy2Shallows.SetWidth(7f, 0f);
-		centerToEnemy2Shallows.SetBaseHeight(0.75f);
-		centerToEnemy2Shallows.SetCoherence(0.7f);
-		centerToEnemy2Shallows.SetSmoothDistance(15);
-		centerToEnemy2Shallows.SetPositionVariance(10f);
-		foreach (Constraint shallowsConstraint in shallowsConstraints) { centerToEnemy2Shallows.AddConstraint(shallowsConstraint); }
-		centerToEnemy2Shallows.SetHeightBlend(2);
-		centerToEnemy2Shallows.Build();
+		Connection centerToPlayerShallows = new Connection("Shallows 2");
+		centerToPlayerShallows.AddArea(playerIsland1);
+		centerToPlayerShallows.AddArea(centralIsland);
+		centerToPlayerShallows.AddArea(playerIsland2);
+		centerToPlayerShallows.SetType(ConnectionType.CONNECTION_SHALLOW, false, 1f);
+		centerToPlayerShallows.SetWidth(7f, 0f);
+		centerToPlayerShallows.SetBaseHeight(0.75f);
+		centerToPlayerShallows.SetCoherence(0.7f);
+		centerToPlayerShallows.SetSmoothDistance(15);
+		centerToPlayerShallows.SetPositionVariance(10f);
+		foreach (Constraint shallowsConstraint in shallowsConstraints) { centerToPlayerShallows.AddConstraint(shallowsConstraint); }
+		centerToPlayerShallows.SetHeightBlend(2);
+		centerToPlayerShallows.Build();
 
 
 		// Place Players in center
@@ -373,14 +373,14 @@ public partial class RMScript : RandomMap
 		questArea1.SetSize(RandomMap.AreaTilesToFraction(150), RandomMap.AreaTilesToFraction(150));
 		// Quest areas A and B use the same end points as enemy islands A and B, so each quest area
 		// sits on its enemy island. Their water-avoid constraint is attached by name further down.
-		questArea1.SetLocation(randomSegments[randomSegment].xFraction1, randomSegments[randomSegment].zFraction1);
+		questArea1.SetLocation(randomSegments[enemySegment].xFraction1, randomSegments[enemySegment].zFraction1);
 		questArea1.SetCoherence(1.0f);
 		questArea1.AddToClass(classQuestArea);
 		questArea1.Build();
 		Area questArea2 = new Area("Quest_Area_B");
 		questArea2.SetQuest(true);
 		questArea2.SetSize(RandomMap.AreaTilesToFraction(150), RandomMap.AreaTilesToFraction(150));
-		questArea2.SetLocation(randomSegments[randomSegment].xFraction2, randomSegments[randomSegment].zFraction2);
+		questArea2.SetLocation(randomSegments[enemySegment].xFraction2, randomSegments[enemySegment].zFraction2);
 		questArea2.SetCoherence(1.0f);
 		questArea2.AddToClass(classQuestArea);
 		questArea2.Build();
@@ -438,7 +438,7 @@ public partial class RMScript : RandomMap
 		playerQuestArea4.Build();
 
 		//PlaceFortresses
-		PlaceFortresses(randomSegment);
+		PlaceFortresses(enemySegment);
 
 		// Add Quest area constraint
 		AddQuestTargetConstraint("Quest_Area_A", constraintAvoidWater);
@@ -541,7 +541,7 @@ public partial class RMScript : RandomMap
 			auxIsleSingle.AddToClass(classIsland);
 			auxIsleSingle.AddConstraint(constraintAvoidAll);
 			auxIsleSingle.AddConstraint(islandsAvoidEdges);
-			auxIsleSingle.AddConstraint(constraintPlacedSmalllIslandsFar);
+			auxIsleSingle.AddConstraint(constraintPlacedSmallIslandsFar);
 
 			// Stops after 5 failed builds in a row. Any success resets the count, so scattered
 			// failures do not end the loop early.
@@ -584,11 +584,11 @@ public partial class RMScript : RandomMap
 			float zQuest1 = 0f;
 			playerQuestArea4.GetLocation(ref xQuest1, ref zQuest1);
 
-			Vector<float> southernMeteorLocation = new Vector<float>(0.05f, 0.05f);
+			Vector<float> rescueFleetLocation = new Vector<float>(0.05f, 0.05f);
 			// Each axis moves by 0 or 0.9, so the fleet starts at one of the four corners: 0.05 or
 			// 0.95 on each axis.
-			southernMeteorLocation.X += 0.9f * RandInt(0, 1);
-			southernMeteorLocation.Z += 0.9f * RandInt(0, 1);
+			rescueFleetLocation.X += 0.9f * RandInt(0, 1);
+			rescueFleetLocation.Z += 0.9f * RandInt(0, 1);
 			int rescueFleet = CreateArmy(myPlayer, "rescueFleet");
 			string nextObjective = VariableGet("tertiaryObjective", "");
 
@@ -604,9 +604,9 @@ public partial class RMScript : RandomMap
 			TriggerCondition_QuestVarCheck(counterTriggerName, "==", rescueCounterCheckValue);
 			// The fleet is sent only when player 6 has no utility boats left.
 			TriggerCondition_PlayerUnitCount(6, "GR_Civ_UtilityBoat", "==", 0);
-			TriggerEffect_ArmyDeploy(myPlayer, rescueFleet, UtilsCH_GetCivUnitByClassAndRole(myPlayer, RMScript.UnitClassType.Ship, RMScript.UnitRoleType.Basic, true), RandomMap.GetTriggerLocationString(RandomMap.XFractionToMeters(southernMeteorLocation.X), RandomMap.ZFractionToMeters(southernMeteorLocation.Z)), 8, "False");
-			TriggerEffect_FlareMinimap(myPlayer, 5f, RandomMap.GetTriggerLocationString(RandomMap.XFractionToMeters(southernMeteorLocation.X), RandomMap.ZFractionToMeters(southernMeteorLocation.Z)), "True");
-			TriggerEffect_ArmyMove(myPlayer, rescueFleet, RandomMap.GetTriggerLocationString(RandomMap.XFractionToMeters(xQuest1), RandomMap.ZFractionToMeters(zQuest1)), "False"); //Move south meteor cluster
+			TriggerEffect_ArmyDeploy(myPlayer, rescueFleet, UtilsCH_GetCivUnitByClassAndRole(myPlayer, RMScript.UnitClassType.Ship, RMScript.UnitRoleType.Basic, true), RandomMap.GetTriggerLocationString(RandomMap.XFractionToMeters(rescueFleetLocation.X), RandomMap.ZFractionToMeters(rescueFleetLocation.Z)), 8, "False");
+			TriggerEffect_FlareMinimap(myPlayer, 5f, RandomMap.GetTriggerLocationString(RandomMap.XFractionToMeters(rescueFleetLocation.X), RandomMap.ZFractionToMeters(rescueFleetLocation.Z)), "True");
+			TriggerEffect_ArmyMove(myPlayer, rescueFleet, RandomMap.GetTriggerLocationString(RandomMap.XFractionToMeters(xQuest1), RandomMap.ZFractionToMeters(zQuest1)), "False"); // Move the fleet to the player's quest area
 		}
 
 		RandomMap.SetStatusText("", 0.6f);
@@ -617,8 +617,8 @@ public partial class RMScript : RandomMap
 		{
 			Area hill = new Area("hill" + i);
 			int hillSize = RandomMap.RandInt(100, 400);
-			float v = RandomMap.AreaTilesToFraction(hillSize);
-			hill.SetSize(v, v);
+			float hillFraction = RandomMap.AreaTilesToFraction(hillSize);
+			hill.SetSize(hillFraction, hillFraction);
 			hill.SetCoherence(RandomMap.RandFloat(0.7f, 0.9f));
 			hill.SetSmoothDistance(RandomMap.RandInt(5, 10));
 			hill.SetMinBlobs(2);
@@ -858,7 +858,7 @@ public partial class RMScript : RandomMap
 		RandomMap.SetStatusText("", 1.0f);
 	}
 
-	private void PlaceFortresses(int EnemySegmentSelection)
+	private void PlaceFortresses(int enemySegment)
 	{
 
 		// These classes are new objects here. The distance checks key on the class names.
@@ -892,12 +892,12 @@ public partial class RMScript : RandomMap
 		// Fortress spots follow the enemy segment. Segment 0 uses points on its diagonal at 0.425
 		// and 0.575. Segment 1 uses (0.425, 0.575) and (0.575, 0.425). Segment 2 uses x 0.5 at z
 		// 0.60 and 0.40. All of them lie between the center island and the enemy island ends.
-		if (EnemySegmentSelection == 0)
+		if (enemySegment == 0)
 		{
 			grpFortress.PlaceAtLoc(2, 0.425f, 0.425f, 1);
 			grpFortress.PlaceAtLoc(2, 0.575f, 0.575f, 1);
 		}
-		else if (EnemySegmentSelection == 1)
+		else if (enemySegment == 1)
 		{
 			grpFortress.PlaceAtLoc(2, 0.425f, 0.575f, 1);
 			grpFortress.PlaceAtLoc(2, 0.575f, 0.425f, 1);

@@ -72,11 +72,11 @@ public partial class RMScript : RandomMap {
 	/// Selects one of the map's terrain sets by name; the sets are listed on the first call.
 	/// </summary>
 	private TerrainData GetTerrain(string name) {
-		if (!isTerrainPickerInitalized) {
+		if (!isTerrainPickerInitialized) {
 			terrainList.Add("Greek Isles", new TerrainData() { Region = "Greek" });
 			terrainList.Add("Greek Coast", new TerrainData() { Region = "Greek" });
 			terrainList.Add("Greek Rocky", new TerrainData() { Region = "Greek" });
-			isTerrainPickerInitalized = true;
+			isTerrainPickerInitialized = true;
 		}
 		selectedData = terrainList[name];
 		region = selectedData.Region;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 public partial class RMScript : RandomMap {
 	private bool isMapSkirmish;
 
-	private bool isTerrainPickerInitalized;
+	private bool isTerrainPickerInitialized;
 
 	private TerrainData selectedData;
 
@@ -306,7 +306,7 @@ public partial class RMScript : RandomMap {
 
 	private Constraint mDeerPlayerGroupingConstraint;
 
-	private Constraint mCliffVscliff;
+	private Constraint mCliffVsCliff;
 
 	private Constraint mForestAvoidCliff;
 
@@ -347,17 +347,17 @@ public partial class RMScript : RandomMap {
 			if (player < 0) {
 				continue;
 			}
-			string name = ExternObjGetData(i);
-			if (!(name == "")) {
+			string data = ExternObjGetData(i);
+			if (!(data == "")) {
 				List<Constraint> constraints = null;
 				// Constraints stay null when no list is registered for this area type, and none
 				// are added then.
 				mQuestTargetConstraints.TryGetValue(areaType, out constraints);
-				bool retval = ExternObjGetForceToCenter(i);
-				if (!retval) {
+				bool placeAtCenter = ExternObjGetForceToCenter(i);
+				if (!placeAtCenter) {
 					// The object's own force-to-centre flag wins. Otherwise the per-area default
 					// applies, and TryGetValue leaves false when the area type has none.
-					mQuestTargetPlaceAtCenter.TryGetValue(areaType, out retval);
+					mQuestTargetPlaceAtCenter.TryGetValue(areaType, out placeAtCenter);
 				}
 				string type = ExternObjGetType(i);
 				string objectName = ExternObjGetName(i);
@@ -374,7 +374,7 @@ public partial class RMScript : RandomMap {
 						}
 						// Placement only happens when the item was added. Each definition holds
 						// one item, and count sets how many copies are placed.
-						if (objDef.AddItem(name, 1, clusterDistance)) {
+						if (objDef.AddItem(data, 1, clusterDistance)) {
 							if (questTargetClass != null) {
 								objDef.AddToClass(questTargetClass);
 							}
@@ -383,7 +383,7 @@ public partial class RMScript : RandomMap {
 									objDef.AddConstraint(constraint);
 								}
 							}
-							if (retval) {
+							if (placeAtCenter) {
 								// PlaceAtAreaLoc uses the area's location point, while PlaceInArea
 								// lets the placer pick spots anywhere inside the area.
 								objDef.PlaceAtAreaLoc(player, area, count);
@@ -395,15 +395,15 @@ public partial class RMScript : RandomMap {
 				} else if (type == "group") {
 					// For groups, the data string is the grouping's second argument rather than an
 					// item name.
-					Grouping group = new Grouping(objectName, name);
+					Grouping group = new Grouping(objectName, data);
 					// Groups may be placed partly off the map, so large groups near an edge are
 					// not rejected for that.
 					group.SetGroupingPlaceOffMapOK(true);
 					// Group names share this uniqueness rule with each other, but they are kept
 					// apart from the proto names.
 					result.GroupingList.Add(objectName, group);
-					int count2 = ExternObjGetCount(i);
-					if (count2 > 0) {
+					int count = ExternObjGetCount(i);
+					if (count > 0) {
 						if (questTargetClass != null) {
 							group.AddToClass(questTargetClass);
 						}
@@ -412,14 +412,14 @@ public partial class RMScript : RandomMap {
 						bool rotateUnitOrientation = ExternObjGetGroupingRotateUnitOrientations(i);
 						group.SetRotateUnitOrientations(rotateUnitOrientation);
 						if (constraints != null) {
-							foreach (Constraint constraint2 in constraints) {
-								group.AddConstraint(constraint2);
+							foreach (Constraint constraint in constraints) {
+								group.AddConstraint(constraint);
 							}
 						}
-						if (retval) {
-							group.PlaceAtAreaLoc(player, area, count2);
+						if (placeAtCenter) {
+							group.PlaceAtAreaLoc(player, area, count);
 						} else {
-							group.PlaceInArea(player, area, count2);
+							group.PlaceInArea(player, area, count);
 						}
 					}
 				}
