@@ -65,7 +65,7 @@ public partial class RMScript : RandomMap
 		}
 
 		// Calculate size based on total player tiles.
-		int mapSize = (int)(2.0 * Math.Sqrt((double)m_PlayerTiles));
+		int mapSize = (int)(2.0 * Math.Sqrt(m_PlayerTiles));
 
 		RandomMap.Info("Map size=" + mapSize + "m x " + mapSize + "m");
 		RandomMap.SetMapSize(mapSize, mapSize);
@@ -629,7 +629,7 @@ public partial class RMScript : RandomMap
 			// Maximum height scales with hill size from 2 at 100 tiles to 4 at 400 tiles. For
 			// example, 250 tiles gives 2 + 2 * 150 / 300 = 3.0. The actual height is then drawn
 			// between 2 and that maximum.
-			float elevation = 2.0f + 2.0f * ((float)(hillSize - 100) / 300.0f);
+			float elevation = 2.0f + 2.0f * ((hillSize - 100) / 300.0f);
 			float heightVariation = RandomMap.RandFloat(2.0f, elevation);
 			hill.SetBaseHeight(heightVariation);
 			hill.SetElevationType(ElevationType.ELEVATION_BUMPS);

@@ -330,7 +330,7 @@ public partial class RMScript : RandomMap {
 	/// directly as the player index.
 	/// </summary>
 	private ExternalObjectSet PlaceExternalObjects(Class questTargetClass, float clusterDistance) {
-		ExternalObjectSet result = default(ExternalObjectSet);
+		ExternalObjectSet result = new ExternalObjectSet();
 		result.ObjectList = new Dictionary<string, ObjectDef>();
 		result.GroupingList = new Dictionary<string, Grouping>();
 		for (int i = 0; i < cNumberExternalObjects; i++) {
@@ -343,12 +343,8 @@ public partial class RMScript : RandomMap {
 			if (team < 0) {
 				continue;
 			}
-			int player = team;
-			if (player < 0) {
-				continue;
-			}
 			string data = ExternObjGetData(i);
-			if (!(data == "")) {
+			if (data != "") {
 				List<Constraint> constraints = null;
 				// Constraints stay null when no list is registered for this area type, and none
 				// are added then.
@@ -386,9 +382,9 @@ public partial class RMScript : RandomMap {
 							if (placeAtCenter) {
 								// PlaceAtAreaLoc uses the area's location point, while PlaceInArea
 								// lets the placer pick spots anywhere inside the area.
-								objDef.PlaceAtAreaLoc(player, area, count);
+								objDef.PlaceAtAreaLoc(team, area, count);
 							} else {
-								objDef.PlaceInArea(player, area, count);
+								objDef.PlaceInArea(team, area, count);
 							}
 						}
 					}
@@ -407,19 +403,17 @@ public partial class RMScript : RandomMap {
 						if (questTargetClass != null) {
 							group.AddToClass(questTargetClass);
 						}
-						GroupingRotationType t = ExternObjGetGroupingRotationType(i);
-						group.SetRotationType(t);
-						bool rotateUnitOrientation = ExternObjGetGroupingRotateUnitOrientations(i);
-						group.SetRotateUnitOrientations(rotateUnitOrientation);
+						group.SetRotationType(ExternObjGetGroupingRotationType(i));
+						group.SetRotateUnitOrientations(ExternObjGetGroupingRotateUnitOrientations(i));
 						if (constraints != null) {
 							foreach (Constraint constraint in constraints) {
 								group.AddConstraint(constraint);
 							}
 						}
 						if (placeAtCenter) {
-							group.PlaceAtAreaLoc(player, area, count);
+							group.PlaceAtAreaLoc(team, area, count);
 						} else {
-							group.PlaceInArea(player, area, count);
+							group.PlaceInArea(team, area, count);
 						}
 					}
 				}
