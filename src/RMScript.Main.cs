@@ -121,15 +121,15 @@ public partial class RMScript : RandomMap
 		Class classNuggets = new Class("nuggets");
 
 		// Constraints
-		Constraint constraintAvoidAll = new TypeDistanceConstraint("avoid all", "all", 2.0f);
+		Constraint constraintAvoidAll = new TypeDistanceConstraint("avoid all", "all", cAvoidAllDist);
 		Constraint constraintAvoidWater = new TerrainDistanceConstraint("avoid water", "Land", false, 3.0f);
 		Constraint constraintOnLand = new TerrainDistanceConstraint("land constraint", "Land", true, 3.0f);
-		Constraint constraintAvoidForest = new ClassDistanceConstraint("avoid forest", classForest, 5.0f);
+		Constraint constraintAvoidForest = new ClassDistanceConstraint("avoid forest", classForest, cAvoidForestDist);
 		Constraint constraintAvoidPlayer = new ClassDistanceConstraint("keep away from the player", classPlayer, 10.0f);
 		Constraint constraintAvoidPlayerFar = new ClassDistanceConstraint("keep away from the player far", classPlayer, 30f);
-		Constraint constraintQuest = new ClassDistanceConstraint("quest target constraint", classQuestTargets, 5f);
+		Constraint constraintQuest = new ClassDistanceConstraint("quest target constraint", classQuestTargets, cQuestTargetConstraintDist);
 		Constraint constraintQuestAreaDistance = new ClassDistanceConstraint("avoid quest areas near each other", classQuestArea, cMinePlayerDist);
-		Constraint constraintQuestFar = new ClassDistanceConstraint("quest target constraint far", classQuestTargets, 30f);
+		Constraint constraintQuestFar = new ClassDistanceConstraint("quest target constraint far", classQuestTargets, cQuestTargetFarDist);
 
 		Constraint constraintPlacedIslandsFar = new ClassDistanceConstraint("avoid placed islands", classIsland, 30f);
 		Constraint constraintPlacedSmallIslandsFar = new ClassDistanceConstraint("avoid placed islands small", classIsland, 20f);
@@ -137,7 +137,7 @@ public partial class RMScript : RandomMap
 		Constraint constraintAvoidNuggets = new ClassDistanceConstraint("avoidNuggets", classNuggets, 2f);
 
 		// Avoidance Constraints
-		Constraint avoidForestTreeConstraint = new TypeDistanceConstraint("forest", "resource", 4f);
+		Constraint avoidForestTreeConstraint = new TypeDistanceConstraint("forest", "resource", cForestVsResourcesDist);
 		Constraint avoidForestFortressConstraint = new ClassDistanceConstraint("forest v fortress", m_classFortress, 4);
 		Constraint avoidBerryFortressConstraint = new ClassDistanceConstraint("berry v fortress", m_classFortress, 4);
 		Constraint avoidGoldFortressConstraint = new ClassDistanceConstraint("gold v fortress", m_classFortress, 4);
@@ -152,23 +152,23 @@ public partial class RMScript : RandomMap
 		Constraint avoidGoldTypeConstraint = new TypeDistanceConstraint("gold vs gold", "MineGold", 40.0f);
 		Constraint avoidStoneTypeConstraint = new TypeDistanceConstraint("stone vs stone", "MineStone", 40.0f);
 		Constraint avoidDeerTypeConstraint = new TypeDistanceConstraint("deer vs deer", huntableType, 60.0f);
-		Constraint avoidDeerGoldTypeConstraint = new TypeDistanceConstraint("deer vs gold", "gold", 5.0f);
+		Constraint avoidDeerGoldTypeConstraint = new TypeDistanceConstraint("deer vs gold", "gold", cDeerVsGoldDist);
 		// The buffer widens the 5 m deer spacing from gold by a further 10 m. Stone and tree
 		// spacing below use the same pattern.
-		avoidDeerGoldTypeConstraint.SetBufferDistance(10f);
-		Constraint avoidDeerStoneTypeConstraint = new TypeDistanceConstraint("deer vs stone", "stone", 5.0f);
-		avoidDeerStoneTypeConstraint.SetBufferDistance(10f);
-		Constraint avoidDeerTypeTreeConstraint = new TypeDistanceConstraint("deer vs tree", "tree", 6.0f);
-		avoidDeerTypeTreeConstraint.SetBufferDistance(10f);
+		avoidDeerGoldTypeConstraint.SetBufferDistance(cDeerVsGoldBufferDist);
+		Constraint avoidDeerStoneTypeConstraint = new TypeDistanceConstraint("deer vs stone", "stone", cDeerVsStoneDist);
+		avoidDeerStoneTypeConstraint.SetBufferDistance(cDeerVsStoneBufferDist);
+		Constraint avoidDeerTypeTreeConstraint = new TypeDistanceConstraint("deer vs tree", "tree", cDeerVsTreeDist);
+		avoidDeerTypeTreeConstraint.SetBufferDistance(cDeerVsTreeBufferDist);
 		Constraint avoidHillHillConstraint = new ClassDistanceConstraint("hill v hill", classHill, 25f);
-		Constraint avoidBerryTypeConstraint = new TypeDistanceConstraint("berry vs berry", "BerryBush", 40.0f);
+		Constraint avoidBerryTypeConstraint = new TypeDistanceConstraint("berry vs berry", "BerryBush", cBerryVsBerryDist);
 		Constraint avoidFishTypeConstraint = new TypeDistanceConstraint("fish vs fish", "Resource_Fish", 40.0f);
 		// This allows at most 6 m from land, which keeps shore fish along the coastline.
-		Constraint fishNearShore = new TerrainMaxDistanceConstraint("fish Near Shore", "Land", true, 6.0f);
+		Constraint fishNearShore = new TerrainMaxDistanceConstraint("fish Near Shore", "Land", true, cFishNearShoreDist);
 		Constraint avoidPredatorPredatorConstraint = new TypeDistanceConstraint("predator vs predator", predatorType, cPredatorVsPredatorDist);
 		Constraint avoidPredatorForestConstraint = new ClassDistanceConstraint("predator vs forest", classForest, 5f);
 		Constraint avoidDangerousDangerousConstraint = new TypeDistanceConstraint("dangerous vs dangerous", dangerousType, 40.0f);
-		Constraint avoidDangerousForestConstraint = new ClassDistanceConstraint("dangerous vs forest", classForest, 10f);
+		Constraint avoidDangerousForestConstraint = new ClassDistanceConstraint("dangerous vs forest", classForest, cDangerousVsForestDist);
 
 		RandomMap.SetStatusText("", 0.3f);
 
@@ -495,7 +495,7 @@ public partial class RMScript : RandomMap
 
 		// The counter starts at 0. Checks on rescueCounterCheckValue compare against this
 		// variable.
-		CreateTrigger("rescueCounter", true, true);
+		CreateTrigger(counterTriggerName, true, true);
 		TriggerEffect_QuestVarSet(counterTriggerName, 0);
 
 
